@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component, kept so objects that reference it still load.
+/// </summary>
+public class DistanceObjectMini : MonoBehaviour {
+	
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityStandardAssets.Utility;
+
+
+[RequireComponent(typeof (GUITexture))]
+public class ForcedReset : MonoBehaviour
+{
+	public ForcedReset ()
+	{
+		
+	}
+	
+	private void Update ()
+	{
+		// The ResetObject button restarts the active scene by reloading its build index
+		// asynchronously.
+		if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButtonDown ("ResetObject")) {
+			SceneManager.LoadSceneAsync (SceneManager.GetActiveScene ().buildIndex);
+		}
+	}
+}
