@@ -108,6 +108,9 @@ public class AICarController : MonoBehaviour
     }
     void Start()
     {
+        GameObject mission = GameObject.Find("Mission");
+        myShakeMain = mission ? mission.GetComponent<ShakeoffMain>() : null;
+        myArrestMain = mission ? mission.GetComponent<ArrestMain>() : null;
 
         if (_AIType == AIType.FollowWaypoints)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityStandardAssets.Utility;
 
 
 [RequireComponent(typeof (GUITexture))]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AndroidNotificationPlugin;
 using System.Xml.Serialization;
 
 public class TSSimpleCar : MonoBehaviour
