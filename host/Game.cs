@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 
@@ -31,7 +32,13 @@ namespace Host {
 				if (t.ContainsGenericParameters) continue;
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue (null, null);
-				if (t.TypeInitializer != null) t.TypeInitializer.Invoke (null, null);
+				if (t.TypeInitializer == null) continue;
+				// The runtime runs a type initializer once; a method that calls it runs it again.
+				var again = new DynamicMethod ("cctor", null, Type.EmptyTypes, t.Module, true);
+				ILGenerator il = again.GetILGenerator ();
+				il.Emit (OpCodes.Call, t.TypeInitializer);
+				il.Emit (OpCodes.Ret);
+				again.Invoke (null, null);
 			}
 		}
 

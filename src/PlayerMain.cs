@@ -28,10 +28,9 @@ public class PlayerMain : MonoBehaviour {
 		if (!GetComponent<InputGyro> ()) gameObject.AddComponent<InputGyro> ();
 		myInputTactil = GetComponent<InputTactil> ();
 		if (!myInputTactil) myInputTactil = gameObject.AddComponent<InputTactil> ();
-	}
 
-	// Start, not Awake: StartMe reads the GUI controls, which are set up in their own Awake.
-	void Start () {
+		// In Awake: StartUp makes the car while the city wakes, so the scene's objects exist, and
+		// ManageMission.Start resets PlayerMove before this car's own Start would run.
 		playerMove.StartMe ();
 		myInputClavier.StartMe ();
 		myInputTactil.StartMe ();
