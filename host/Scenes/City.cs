@@ -147,6 +147,9 @@ namespace Host {
 		// The art and the helper objects every scene loads.
 		static partial void CityResources () {
 			PlayerCars ();
+			CityMissionsResources ();
+			CityTrafficResources ();
+			CityWorldResources ();
 			Blank ("img/break0");
 			Blank ("img/break1");
 			Blank ("img/fleche");

@@ -30,6 +30,8 @@ namespace Host {
 
 			CarPhysics physics = Add<CarPhysics> (car);
 			PlayerMove move = Add<PlayerMove> (car);
+			// The shadow and the water spray under the car ("OmbrePlane" and "SlipWater" in the city).
+			Add<Ombre> (car);
 
 			GyroManage gyro = Add<GyroManage> (car);
 			gyro.Gyrophare = Obj ("Gyrophare", car);

@@ -187,15 +187,16 @@ namespace UnityEngine {
 			if (obj is GameObject go) {
 				bool active = go.activeInHierarchy;
 				if (go.transform.parent != null) go.transform.parent.children.Remove (go.transform);
-				foreach (GameObject g in go.transform.Descendants ().ToArray ()) {
-					bool live = active && g.activeInHierarchy && !g.isTemplate;
-					foreach (Component c in g.components.ToArray ()) {
-						if (c is MonoBehaviour mb && mb.awoken) {
-							if (live && mb.enabled) Call (mb, "OnDisable");
-							Call (mb, "OnDestroy");
-						}
-						c.destroyed = true;
-					}
+				GameObject[] all = go.transform.Descendants ().ToArray ();
+				// OnDisable and OnDestroy reach every script before any part is gone, as in Unity.
+				foreach (GameObject g in all)
+					foreach (Component c in g.components.ToArray ())
+						if (c is MonoBehaviour mb && mb.awoken && mb.enabled && active && g.activeInHierarchy && !g.isTemplate) Call (mb, "OnDisable");
+				foreach (GameObject g in all)
+					foreach (Component c in g.components.ToArray ())
+						if (c is MonoBehaviour mb && mb.awoken) Call (mb, "OnDestroy");
+				foreach (GameObject g in all) {
+					foreach (Component c in g.components) c.destroyed = true;
 					g.destroyed = true;
 					GameObject.allObjects.Remove (g);
 				}

@@ -52,7 +52,9 @@ public class TSTrafficSpawner : MonoBehaviour
 			if (!trafficCars[i].gameObject.activeSelf && Place(trafficCars[i], player, false))
 				active++;
 		}
-		while (active < amount && cars.Length > 0)
+		// New cars only while every car made so far is on the lanes: a parked car that found no
+		// place means there is none for another.
+		while (active < amount && active == trafficCars.Length && cars.Length > 0)
 		{
 			GameObject car = (GameObject)Instantiate(cars[UnityEngine.Random.Range(0, cars.Length)], transform);
 			TSTrafficAI ai = car.GetComponent<TSTrafficAI>();
@@ -89,8 +91,8 @@ public class TSTrafficSpawner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the car, restarted, on a random free lane point between closerRange and maxDistance
-	/// from the player (ahead of the player when `ahead`), at least `spacing` from any other car.
+	/// Puts the car, restarted, on a random free lane point (not a sidewalk) between closerRange
+	/// and maxDistance from the player (ahead of the player when `ahead`), at least `spacing` from any other car.
 	/// </summary>
 	bool Place(TSTrafficAI car, Transform player, bool ahead)
 	{
@@ -98,6 +100,8 @@ public class TSTrafficSpawner : MonoBehaviour
 		List<int> candidatePoints = new List<int>();
 		for (int l = 0; l < manager.lanes.Length; l++)
 		{
+			if (manager.lanes[l].vehicleType == TSLaneInfo.VehicleType.Pedestrians)
+				continue;
 			TSPoints[] points = manager.lanes[l].points;
 			for (int i = 0; i < points.Length; i++)
 			{
