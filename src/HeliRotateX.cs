@@ -6,6 +6,7 @@ using UnityEngine;
 public class HeliRotateX : MonoBehaviour {
 
 	Transform thisTransform;
+	protected Vector3 axis = Vector3.right;
 	public float speed = 1;
 	public float initSpeed = 800;
 
@@ -14,7 +15,7 @@ public class HeliRotateX : MonoBehaviour {
 	}
 
 	void Update () {
-		thisTransform.Rotate(speed * Time.deltaTime, 0, 0);
+		thisTransform.Rotate(axis * speed * Time.deltaTime);
 	}
 
 	/// <summary>

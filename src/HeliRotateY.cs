@@ -1,35 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Spins an AI helicopter rotor around its local Y axis, in degrees per second.
+/// Spins an AI helicopter rotor around its local Y axis, as HeliRotateX does around X.
 /// </summary>
-public class HeliRotateY : MonoBehaviour {
+public class HeliRotateY : HeliRotateX {
 
-	Transform thisTransform;
-	public float speed = 1;
-	public float initSpeed = 800;
-
-	void Awake () {
-		thisTransform = transform;
-	}
-
-	void Update () {
-		thisTransform.Rotate(0, speed * Time.deltaTime, 0);
-	}
-
-	/// <summary>
-	/// Offset from initSpeed by a lift force of -1..1: setSpeed(1) with initSpeed 800 gives 1000
-	/// degrees per second, as the player's rotors get force * 200.
-	/// </summary>
-	public void setSpeed (float s) {
-		speed = initSpeed + s * 200;
-	}
-
-	public void setSpeedAbs (float s) {
-		speed = s;
-	}
-
-	public float getSpeed () {
-		return speed;
+	HeliRotateY () {
+		axis = Vector3.up;
 	}
 }

@@ -58,37 +58,9 @@ namespace UnityEngine {
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
-		public bool Contains(Vector3 p) {
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-		}
 		public bool Intersects(Bounds o) {
 			Vector3 a = min, b = max, oa = o.min, ob = o.max;
 			return a.x <= ob.x && b.x >= oa.x && a.y <= ob.y && b.y >= oa.y && a.z <= ob.z && b.z >= oa.z;
-		}
-
-		// Slab test; distance is where the ray enters the box (0 when it starts inside).
-		public bool IntersectRay(Ray ray, out float distance) {
-			Vector3 o = ray.origin, d = ray.direction, a = min, b = max;
-			float tMin = 0f, tMax = float.PositiveInfinity;
-			distance = 0f;
-			for (int i = 0; i < 3; i++) {
-				float oi = i == 0 ? o.x : (i == 1 ? o.y : o.z);
-				float di = i == 0 ? d.x : (i == 1 ? d.y : d.z);
-				float lo = i == 0 ? a.x : (i == 1 ? a.y : a.z);
-				float hi = i == 0 ? b.x : (i == 1 ? b.y : b.z);
-				if (Math.Abs(di) < 1e-12f) {
-					if (oi < lo || oi > hi) return false;
-					continue;
-				}
-				float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				if (t1 > tMin) tMin = t1;
-				if (t2 < tMax) tMax = t2;
-				if (tMin > tMax) return false;
-			}
-			distance = tMin;
-			return true;
 		}
 	}
 
