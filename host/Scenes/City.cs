@@ -150,6 +150,7 @@ namespace Host {
 			CityMissionsResources ();
 			CityTrafficResources ();
 			CityWorldResources ();
+			CityPoliceMissionsResources ();
 			Blank ("img/break0");
 			Blank ("img/break1");
 			Blank ("img/fleche");
