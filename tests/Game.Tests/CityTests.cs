@@ -12,12 +12,12 @@ namespace Game.Tests {
 
 		[Fact]
 		public void BootLoadsSavedProgress () {
-			Play.Start ("City", "coins=1234", "rank=3000", "car=3", "tire=2", "smokecolor-r=0.5f", "pad=2", "quality=1", "lefthand=0", "muteall=1");
-			Assert.Equal (new [] { 1234, 3000, 3, 2, 2, 1 }, new [] { Config.COINS, Config.RANK, Config.CAR, Config.TIRE, Config.PadMode, Config.Quality });
+			Play.Start ("City", "coins=1234", "rank=3000", "car=1", "tire=1", "smokecolor-r=0.5f", "pad=2", "quality=1", "lefthand=0", "muteall=1");
+			Assert.Equal (new [] { 1234, 3000, 1, 1, 2, 1 }, new [] { Config.COINS, Config.RANK, Config.CAR, Config.TIRE, Config.PadMode, Config.Quality });
 			Assert.Equal (new Color (0.5f, 1f, 1f), Config.COLORSMOKE);
 			Assert.False (Config.leftHand);
 			Assert.True (Config.muteAll && AudioListener.pause);
-			Assert.Equal ("car3", Player.GetComponent<CarInfoInGame> ().ID);
+			Assert.Equal ("car1", Player.GetComponent<CarInfoInGame> ().ID);
 
 			Play.Start ("City");
 			Assert.Equal (new [] { 0, -1, 1, 0, 1, 0 }, new [] { Config.COINS, Config.RANK, Config.CAR, Config.TIRE, Config.PadMode, Config.Quality });

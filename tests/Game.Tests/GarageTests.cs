@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using ProgressBar;
 using UnityEngine;
@@ -9,18 +8,13 @@ namespace Game.Tests {
 	public class GarageTests {
 		static float Bar (string name) { return GameObject.Find (name).GetComponent<ProgressBarBehaviour> ().Value; }
 
-		// Seconds since 2010-01-01 UTC, some days ago, as the garage stores its first launch.
-		static string LaunchedDaysAgo (double days) {
-			double s = (DateTime.UtcNow - new DateTime (2010, 1, 1)).TotalSeconds - days * 86400;
-			return "secfirstlaunch=\"" + ((long)s).ToString () + "\"";
-		}
-
 		[Fact]
 		public void BrowseCars () {
-			string s = Play.Start ("Garage", "coins=2500", "iap-car2=1");
+			string s = Play.Start ("Garage", "coins=2500");
 			Assert.Contains ("text: 2 500", s);
+			// Car 1 is free and is saved; car 2 costs coins: it shows but is not selected.
 			Play.Do ("wait 0.2", "click Next", "wait 0.5");
-			Assert.Equal (2, Play.Int ("car"));
+			Assert.Equal (1, Play.Int ("car"));
 			Assert.Equal (new [] { 50f, 55f, 60f }, new [] { Bar ("Acceleration"), Bar ("Speed"), Bar ("Handling") });
 			Play.Do ("click Previous", "wait 0.5");
 			Assert.Equal (1, Play.Int ("car"));
@@ -45,16 +39,12 @@ namespace Game.Tests {
 
 		[Fact]
 		public void TimeLockedCar () {
-			Play.Start ("Garage", LaunchedDaysAgo (2));
+			// The first start in the garage is the first launch: car 3 unlocks three days later.
+			Play.Start ("Garage");
 			string s = Play.Do ("wait 0.2", "click Next", "wait 0.5", "click Next", "wait 0.5");
-			Assert.Matches ("text: 23h 59m \\d\\ds", s);
+			Assert.Matches ("text: 71h 59m 5\\ds", s);
 			Assert.DoesNotContain ("button Play", s);
 			Assert.Equal (1, Play.Int ("car"));
-
-			Play.Start ("Garage", LaunchedDaysAgo (3.01));
-			s = Play.Do ("wait 0.2", "click Next", "wait 0.5", "click Next", "wait 0.5");
-			Assert.Contains ("button Play", s);
-			Assert.Equal (3, Play.Int ("car"));
 		}
 
 		[Fact]

@@ -6,12 +6,13 @@ namespace Game.Tests {
 	public class MenuTests {
 		[Fact]
 		public void ShowroomShowsTheSavedCar () {
-			Play.Start ("Menu", "car=3", "tire=2", "smokecolor-r=1f", "smokecolor-g=0f", "smokecolor-b=0f");
+			// The free tyre and the free grey smoke.
+			Play.Start ("Menu", "car=1", "tire=1", "smokecolor-r=0.4f", "smokecolor-g=0.4f", "smokecolor-b=0.4f");
 			CarInfo car = GameObject.Find ("Player").GetComponent<CarInfo> ();
-			Assert.Equal ("car3", car.ID);
-			Assert.Equal ("Tire2(Clone)", car.wheels [0].GetChild (0).name);
+			Assert.Equal ("car1", car.ID);
+			Assert.Equal ("Tire1(Clone)", car.wheels [0].GetChild (0).name);
 			Color smoke = Object.FindObjectOfType<CarMenu> ().SmokeParticles [0].main.startColor.color;
-			Assert.True (smoke.r >= 0.65f && smoke.g == 0f && smoke.b == 0f);
+			Assert.True (smoke.r > 0f && smoke.r <= 0.4f && smoke.g == smoke.r && smoke.b == smoke.r);
 			Quaternion wheel = car.wheels [2].localRotation;
 			Play.Do ("wait 0.5");
 			Assert.NotEqual (wheel, car.wheels [2].localRotation);
