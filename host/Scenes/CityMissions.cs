@@ -10,21 +10,19 @@ namespace Host {
 		static bool cityDebug, cityDirectWin, cityDirectLose;
 
 		static partial void CityMissionsResources ();
+
+		// A popup or effect that removes itself after some seconds.
+		static GameObject Timed (GameObject go, float seconds) {
+			Add<DestroyTime> (go).timeDestroy = seconds;
+			return go;
+		}
 		static partial void CityMissionsResources () {
 			EngineHost.RegisterScene ("CityDebug", () => CityDebugScene (false, false));
 			EngineHost.RegisterScene ("CityDebugWin", () => CityDebugScene (true, false));
 			EngineHost.RegisterScene ("CityDebugLose", () => CityDebugScene (false, true));
 
-			Prefab ("Fade", () => {
-				GameObject fade = Picture ("Fade", null).gameObject;
-				Add<DestroyTime> (fade).timeDestroy = 1f;
-				return fade;
-			});
-			Prefab ("LoadingAds", () => {
-				GameObject ads = Picture ("LoadingAds", null).gameObject;
-				Add<DestroyTime> (ads).timeDestroy = 2f;
-				return ads;
-			});
+			Prefab ("Fade", () => Timed (Picture ("Fade", null).gameObject, 1f));
+			Prefab ("LoadingAds", () => Timed (Picture ("LoadingAds", null).gameObject, 2f));
 			Prefab ("Achievement", () => {
 				GameObject go = Obj ("Achievement", null, typeof (RectTransform), typeof (Canvas), typeof (AudioSource));
 				Achievement a = Add<Achievement> (go);
@@ -41,19 +39,10 @@ namespace Host {
 				FindBonus bonus = Add<FindBonus> (go);
 				bonus.txtText = Label ("BonusText", go);
 				bonus.txtText2 = Label ("BonusText2", go);
-				Add<DestroyTime> (go).timeDestroy = 3f;
-				return go;
+				return Timed (go, 3f);
 			});
-			Prefab ("CityPrefabs/BalloonExplode", () => {
-				GameObject go = Obj ("BalloonExplode", null, typeof (ParticleSystem));
-				Add<DestroyTime> (go).timeDestroy = 2f;
-				return go;
-			});
-			Prefab ("CityPrefabs/AddCoins", () => {
-				GameObject go = Picture ("AddCoins", null).gameObject;
-				Add<DestroyTime> (go).timeDestroy = 1f;
-				return go;
-			});
+			Prefab ("CityPrefabs/BalloonExplode", () => Timed (Obj ("BalloonExplode", null, typeof (ParticleSystem)), 2f));
+			Prefab ("CityPrefabs/AddCoins", () => Timed (Picture ("AddCoins", null).gameObject, 1f));
 			// One row of the missions list (MissionsGui.ItemPrefab).
 			Prefab ("CityPrefabs/ItemMission", () => {
 				GameObject row = Obj ("ItemMission", null, typeof (RectTransform));
