@@ -304,6 +304,7 @@ public class ManageMission : MonoBehaviour {
 	/// </summary>
 	void RetryMission(){
 		ClearMission ();
+		Config.myPoliceDrift.RetryMission ();
 		Config.MissionStep = 1;
 		Config.Step = 8;
 		LaunchLoadingMission ();

@@ -69,7 +69,9 @@ public class PauseGui : MonoBehaviour {
 			textQuality.text = "质 量 ：高";
 		}
 
-		// The respawn button label depends only on whether MissionStep is nonzero.
+		// The respawn button label, and whether the retry button shows, depend only on whether
+		// MissionStep is nonzero.
+		btRetryingMission.SetActive (Config.MissionStep != 0);
 		if (Config.MissionStep != 0) {
 			textRespawn.text = "中 止 任 务";
 		} else {

@@ -83,10 +83,14 @@ public class PoliceCity : MonoBehaviour {
 	}
 
 	void ShowDirectWin(){
+		TimeToAccept = 0;
+		EndInstruction ();
 		Config.myMissionManager.WinMission();
 	}
 
 	void ShowDirectLose(){
+		TimeToAccept = 0;
+		EndInstruction ();
 		Config.failedExplication = "DEBUG";
 		Config.myMissionManager.LostMission();
 	}
@@ -155,6 +159,19 @@ public class PoliceCity : MonoBehaviour {
 			ArrestMissionEnd();
 		}
 		myMissionUI.ShowDialog (0);
+	}
+
+	/// <summary>
+	/// A retried mission starts as an accepted one: no dialog, and an arrest's suspect car waits
+	/// again with its beacons shown while the traffic is paused.
+	/// </summary>
+	public void RetryMission(){
+		myMissionUI.ShowDialog (-1);
+		if(Config.currentRMISSION.Type == Config.MissionType.Arrest){
+			PauseTraffic(true,false);
+			currentArrestCar.SetArrestStatus(Config.ArrestStatusType.Wait);
+			DelayShowArrestBeacon ();
+		}
 	}
 
 	OneRMission ChooseRandomMission(){

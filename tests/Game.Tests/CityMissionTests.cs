@@ -49,8 +49,10 @@ namespace Game.Tests {
 			Assert.Equal (new [] { 2000, 1000, 1 }, new [] { Play.Int ("coins"), Play.Int ("rank"), Play.Int ("achiev1") });
 			WinGui win = Object.FindObjectOfType<WinGui> ();
 			Assert.Equal (new [] { "Rank1", "Rank1", "Rank2" }, new [] { win.imgYourRank.sprite.name, win.imgPreviousRank.sprite.name, win.imgNextRank.sprite.name });
-			s = Play.Do ("wait 3.5");
+			// The debug offer's 17 s run out under the dialog, which stays alone.
+			s = Play.Do ("wait 17");
 			Assert.Contains ("text: 2 000", s);
+			Assert.DoesNotContain ("button Accept", s);
 			Play.Do ("click WinContinue");
 			Assert.Equal (new [] { 5, 0 }, new [] { Config.Step, Config.MissionStep });
 			s = Play.Do ("wait 3.1");
@@ -60,7 +62,7 @@ namespace Game.Tests {
 			Assert.False (Object.FindObjectOfType<ManageDialog> ().activeAchievement);
 
 			Play.Start ("CityDebugWin");
-			s = Play.Do ("wait 2", "click WinRetry", "wait 0.1");
+			s = Play.Do ("wait 18", "click WinRetry", "wait 0.1");
 			Assert.Equal (new [] { 8, 1 }, new [] { Config.Step, Config.MissionStep });
 			Assert.Contains ("button Go", s);
 		}
@@ -92,6 +94,7 @@ namespace Game.Tests {
 			Assert.Equal (3, Config.Step);
 			Assert.Equal (0f, Time.timeScale);
 			Assert.Contains ("text: 重 生", s);
+			Assert.DoesNotContain ("button RetryMission", s);
 			ManageGUI gui = Object.FindObjectOfType<ManageGUI> ();
 			s = Play.Do ("click CtrlWheel");
 			Assert.Contains ("text: 控 制：方 向 盘", s);

@@ -119,12 +119,14 @@ namespace Game.Tests {
 			Assert.Contains ("button LostRetry", s);
 			Clean ();
 
-			// The suspect's route is random (its pick at each waypoint, the traffic it swerves around), so a chase may
-			// run out of time: a second one is allowed.
+			// Retried, it starts as the first try did. The suspect's route is random (its pick at each waypoint, the
+			// traffic it swerves around), so a chase may run out of time: a second retry is allowed.
 			Image progress = null;
 			for (int attempt = 0; attempt < 2 && Config.Step != 9; attempt++) {
-				Launch (3);
-				car = Config.currentRMISSION.ArrestCar;
+				s = Play.Do ("wait 1.5", "click LostRetry", "wait 5", "click Go");
+				Assert.Equal (Config.ArrestStatusType.Wait, car.ArrestStatus);
+				Assert.True (Config.myPoliceDrift.myArrestBeacon.gameObject.activeSelf && car.ArrestBeacon.activeSelf);
+				Assert.DoesNotContain ("button MissionsShow", s);
 				progress = GameObject.Find ("ArrestProgress").GetComponent<Image> ();
 				Chase (car);
 			}
