@@ -12,6 +12,7 @@ namespace Host {
 	public static class Game {
 		static readonly Dictionary<int, Touch> touches = new Dictionary<int, Touch> ();
 		static int logShown;
+		static int deviceFps;
 
 		// A fresh start: no objects, fresh static game state, then the scene.
 		public static string Boot (string scene) {
@@ -19,6 +20,7 @@ namespace Host {
 			ResetStatics ();
 			touches.Clear ();
 			logShown = 0;
+			deviceFps = 0;
 			EngineHost.SetScreen (1280, 720, 160f);
 			Scenes.Register ();
 			EngineHost.LoadScene (scene);
@@ -42,8 +44,10 @@ namespace Host {
 			}
 		}
 
+		// Frames at the rate set by `fps` (what a slow device reaches), else at the game's target rate.
 		static void Frames (float seconds) {
-			if (UnityEngine.Application.targetFrameRate > 0) EngineHost.FrameTime = 1f / UnityEngine.Application.targetFrameRate;
+			int rate = deviceFps > 0 ? deviceFps : UnityEngine.Application.targetFrameRate;
+			if (rate > 0) EngineHost.FrameTime = 1f / rate;
 			EngineHost.Run (seconds);
 		}
 
@@ -54,6 +58,7 @@ namespace Host {
 			string[] a = line.Trim ().Split ((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (a.Length == 0) return "";
 			string arg = string.Join (" ", a.Skip (1));
+			int loads = EngineHost.SceneLoads;
 			switch (a [0]) {
 			case "wait": Frames (F (a [1])); break;
 			case "click": if (!EngineHost.Click (arg)) return "no button or toggle named " + arg + "\n"; Frames (0f); break;
@@ -86,10 +91,13 @@ namespace Host {
 				Frames (0f);
 				break;
 			case "tilt": EngineHost.SetAcceleration (new Vector3 (F (a [1]), F (a [2]), F (a [3]))); Frames (0f); break;
+			case "fps": deviceFps = int.Parse (a [1]); break;
 			case "screen": break;
 			case "prefs": return string.Join ("", EngineHost.Prefs ().Select (p => p.Key + " = " + Convert.ToString (p.Value, CultureInfo.InvariantCulture) + "\n"));
-			default: return "commands: wait S | click NAME | slider NAME V | gui TEXT-OR-STYLE | button NAME | key K [S] | mouse X Y down|up|move | touch ID X Y began|moved|stationary|ended | tilt X Y Z | screen | prefs | quit\n";
+			default: return "commands: wait S | click NAME | slider NAME V | gui TEXT-OR-STYLE | button NAME | key K [S] | mouse X Y down|up|move | touch ID X Y began|moved|stationary|ended | tilt X Y Z | fps N | screen | prefs | quit\n";
 			}
+			// A scene is first drawn after its first frame (which may itself load the next scene).
+			while (EngineHost.SceneLoads != loads) { loads = EngineHost.SceneLoads; Frames (0f); }
 			return Screen ();
 		}
 
@@ -103,10 +111,17 @@ namespace Host {
 			}
 		}
 
-		// What the screen shows: the scene, uGUI texts, IMGUI labels and buttons, what can be pressed, and the log since the last command.
+		// What the screen shows: the scene, the player's car, uGUI texts, IMGUI labels and buttons, what can be pressed, and the log since the last command.
 		public static string Screen () {
 			var sb = new StringBuilder ();
 			sb.AppendLine ("== " + EngineHost.ActiveScene + "  t=" + Time.time.ToString ("0.0", CultureInfo.InvariantCulture) + "s");
+			GameObject player = GameObject.Find ("Player");
+			CarPhysics car = player != null ? player.GetComponent<CarPhysics> () : null;
+			if (car != null) {
+				GyroManage gyro = player.GetComponent<GyroManage> ();
+				sb.AppendLine (string.Format (CultureInfo.InvariantCulture, "player: x={0:0.0} z={1:0.0} heading={2:0}° speed={3:0} km/h siren={4}", player.transform.position.x, player.transform.position.z,
+					player.transform.eulerAngles.y, car.Speed * Config.SpeedAdjust, gyro != null && gyro.Gyrophare.activeSelf ? "on" : "off"));
+			}
 			foreach (string t in EngineHost.UiTexts ()) sb.AppendLine ("text: " + t.Replace ("\n", " / "));
 			foreach (GuiItem g in EngineHost.GuiDrawn) if (g.kind != "Texture" && (g.kind == "Button" || !string.IsNullOrEmpty (g.text))) sb.AppendLine ("gui: " + g);
 			foreach (string c in EngineHost.UiControls ()) sb.AppendLine (c);

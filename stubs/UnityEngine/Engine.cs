@@ -26,6 +26,7 @@ namespace UnityEngine {
 		public static float FrameTime = 1f / 45f;
 		public static bool Building { get; private set; }
 		public static string ActiveScene { get; private set; } = "";
+		public static int SceneLoads { get; private set; }
 		public static int ActiveSceneIndex { get { return sceneOrder.IndexOf (ActiveScene); } }
 
 		public static void RegisterScene (string name, Action builder) { scenes [name] = builder; if (!sceneOrder.Contains (name)) sceneOrder.Add (name); }
@@ -56,6 +57,7 @@ namespace UnityEngine {
 			foreach (GameObject go in GameObject.allObjects.ToArray ())
 				if (go.transform.parent == null && !go.keep) DestroyNow (go);
 			ActiveScene = sceneOrder.First (s => string.Equals (s, name, StringComparison.OrdinalIgnoreCase));
+			SceneLoads++;
 			Building = true;
 			try { scenes [name] (); }
 			finally { Building = false; }
@@ -155,9 +157,19 @@ namespace UnityEngine {
 				return r;
 			}
 			catch (TargetInvocationException ex) {
-				Debug.LogError (ex.InnerException.GetType ().Name + ": " + ex.InnerException.Message + " (" + mb.GetType ().Name + "." + name + ")\n" + ex.InnerException.StackTrace);
+				LogException (ex.InnerException, mb.GetType ().Name + "." + name);
 				return null;
 			}
+		}
+
+		// Runs a handler for the host's input (a button, toggle or slider); an exception is logged as Call logs it.
+		internal static void Handle (Action handler, string where) {
+			try { handler (); }
+			catch (Exception ex) { LogException (ex, where); }
+		}
+
+		static void LogException (Exception ex, string where) {
+			Debug.LogError (ex.GetType ().Name + ": " + ex.Message + " (" + where + ")\n" + ex.StackTrace);
 		}
 
 		internal static void Wake (MonoBehaviour mb) {

@@ -60,20 +60,20 @@ namespace UnityEngine
 					yield return go;
 		}
 
-		// Presses the active, interactable Button (or flips the Toggle) on an active object with this name; false if none.
+		// Presses the active, interactable Button (or flips the Toggle) on an active object with this name; false if none. A handler's exception is logged.
 		public static bool Click(string name)
 		{
 			foreach (GameObject go in ActiveNamed(name)) {
 				Button b = go.GetComponent<Button>();
 				if (b != null && b.enabled && b.interactable) {
 					EventSystem.current.SetSelectedGameObject(go);
-					b.onClick.Invoke();
+					Handle(b.onClick.Invoke, name + ".onClick");
 					return true;
 				}
 				Toggle t = go.GetComponent<Toggle>();
 				if (t != null && t.enabled && t.interactable) {
 					EventSystem.current.SetSelectedGameObject(go);
-					t.isOn = !t.isOn;
+					Handle(() => t.isOn = !t.isOn, name + ".onValueChanged");
 					return true;
 				}
 			}
@@ -86,7 +86,7 @@ namespace UnityEngine
 			foreach (GameObject go in ActiveNamed(name)) {
 				Slider s = go.GetComponent<Slider>();
 				if (s != null && s.enabled && s.interactable) {
-					s.value = v;
+					Handle(() => s.value = v, name + ".onValueChanged");
 					return true;
 				}
 			}

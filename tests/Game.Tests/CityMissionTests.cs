@@ -130,8 +130,7 @@ namespace Game.Tests {
 		public void LowFpsPrompt () {
 			// A slow device: 15 frames a second.
 			Play.Start ("City");
-			Application.targetFrameRate = 15;
-			string s = Play.Do ("key up 12");
+			string s = Play.Do ("fps 15", "key up 12");
 			Assert.Contains ("button IncreasePerf", s);
 			Assert.Equal (new [] { 33, 1 }, new [] { Config.Step, Play.Int ("checklowfps") });
 			Assert.Equal (0f, Time.timeScale);
@@ -140,8 +139,7 @@ namespace Game.Tests {
 			Assert.Equal (1f, Time.timeScale);
 
 			Play.Start ("City", "checklowfps=1", "quality=1");
-			Application.targetFrameRate = 15;
-			s = Play.Do ("key up 12", "click FpsNo");
+			s = Play.Do ("fps 15", "key up 12", "click FpsNo");
 			Assert.Equal (new [] { 5, 1, 2 }, new [] { Config.Step, Config.Quality, Play.Int ("checklowfps") });
 			s = Play.Do ("key up 12");
 			Assert.DoesNotContain ("button FpsNo", s);

@@ -41,6 +41,12 @@ namespace Game.Tests {
 			Play.Start ("City", "lefthand=0");
 			Assert.True (Inset ("LeftPad").x < 640 && Inset ("RightPad").x > 640 && Inset ("SteerPad").x > 640);
 			Assert.True (Inset ("BreakButton").x > Inset ("LeftPad").xMax);
+
+			// The garage button's screen is the garage after its first frame, with none of the city's HUD.
+			s = Play.Do ("gui GarageBT");
+			Assert.StartsWith ("== Garage", s);
+			Assert.DoesNotContain ("PauseBT", s);
+			Assert.DoesNotContain ("button Unlock", s);
 		}
 
 		[Fact]
@@ -62,7 +68,7 @@ namespace Game.Tests {
 
 			GUITexture brake = GameObject.Find ("BreakButton").GetComponent<GUITexture> ();
 			GyroManage gyro = Player.GetComponent<GyroManage> ();
-			Play.Do ("button Brake");
+			Assert.Contains ("siren=on", Play.Do ("button Brake"));
 			Assert.True (gyro.Siren.isPlaying && gyro.Gyrophare.activeSelf);
 			Assert.Equal ("break1", brake.texture.name);
 			Play.Do ("button Brake");

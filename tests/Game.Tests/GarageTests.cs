@@ -136,9 +136,9 @@ namespace Game.Tests {
 			Assert.False (Config.DirectStartGame);
 
 			Play.Start ("Garage");
+			// Play goes through the menu, which starts the city at once.
 			s = Play.Do ("wait 0.2", "click Play");
-			Assert.StartsWith ("== Menu", s);
-			Assert.True (Config.DirectStartGame);
+			Assert.StartsWith ("== City", s);
 		}
 	}
 }

@@ -16,12 +16,6 @@ namespace Game.Tests {
 			Quaternion wheel = car.wheels [2].localRotation;
 			Play.Do ("wait 0.5");
 			Assert.NotEqual (wheel, car.wheels [2].localRotation);
-
-			// The garage's Play button: the showroom is hidden and the city follows.
-			Play.Start ("Garage");
-			Assert.Contains ("== Menu", Play.Do ("click Play"));
-			Assert.Null (GameObject.Find ("Showroom"));
-			Assert.Contains ("== City", Play.Do ("wait 0.1"));
 		}
 
 		[Fact]
