@@ -92,14 +92,15 @@ public class AIMain : MonoBehaviour {
 
         float distGlobal = myAIMove.go(vGoal);
         Speed = Vector3.Dot(GetComponent<Rigidbody>().velocity,transform.forward);
-        // Forward speed below 1 for more than 4 seconds in total destroys the car. The counter is
-        // never reset.
+        // Forward speed below 1 for more than 4 seconds in a row destroys the car. Moving again
+        // resets the counter.
         if (Speed < 1f)
         {
             countArreter += Time.deltaTime;
             if (countArreter > 4f)
                 CarDestroy();
         }
+        else countArreter = 0f;
 
         // Reaching within minDistanceOK of the goal moves on to the next check and picks a new
         // goal from the current position. The last check finishes the run.

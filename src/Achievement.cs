@@ -59,7 +59,10 @@ public class Achievement : MonoBehaviour {
 	/// way.
 	/// </summary>
 	void OnDestroy(){
-        ManageDialog tmpD = (ManageDialog)GameObject.Find("GuiManager").GetComponent(typeof(ManageDialog));
+        // Gone already when the scene unloads or the application quits.
+        GameObject tmpG = GameObject.Find("GuiManager");
+        if (tmpG == null) return;
+        ManageDialog tmpD = (ManageDialog)tmpG.GetComponent(typeof(ManageDialog));
         tmpD.hideAchievment();
     }
 }

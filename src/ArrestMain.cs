@@ -113,6 +113,7 @@ public class ArrestMain : MonoBehaviour
                 if (mytime < 0f)
                 {
                     mytime = 0f;
+                    isFinnished = true;
                     missionFailed(MsgFailed);
                 }
                 Config.winScore = mytime.ToString("F1");

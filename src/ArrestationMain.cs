@@ -84,8 +84,9 @@ public class ArrestationMain : MonoBehaviour
             if (mytime < 1)
             {
                 mytime = 0;
-                // Nothing else stops this on the next frame; isFinnished is not set here, so this
-                // call repeats every frame while Step is 1.
+                // Set at once so the loss runs once and a later contact or the water check cannot
+                // win the mission.
+                isFinnished = true;
                 missionFailed("你太 <color=orange>慢</color>了...");
             }
             RefreshArrestTimeleft(mytime, false);

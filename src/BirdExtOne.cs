@@ -226,11 +226,11 @@ public class BirdExtOne : MonoBehaviour {
 				
 				if(Mathf.Abs(tmpAngle.z+myParam2Point.angleXZ)>10){
 					tmpAngle.z=tmpAngle.z-70*Time.fixedDeltaTime;
-				}
+				}else{
 				
 				
 				tmpAngle.z=Mathf.Clamp(-myParam2Point.angleXZ,-30,0);
-				
+				}
 				
 			}
 			

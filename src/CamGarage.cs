@@ -279,10 +279,11 @@ public class CamGarage : MonoBehaviour
 			tmpCountSec += Time.deltaTime;
 			if (tmpCountSec >= 1)
 			{
-				// Keeps the sub-second remainder so the countdown does not drift; the value goes
-				// negative, which delays the next tick slightly.
-				tmpCountSec = 1 - tmpCountSec;
+				// Keeps the sub-second remainder so the countdown does not drift.
+				tmpCountSec -= 1;
 				TimeLeft--;
+				// At zero the lock is checked again, as on viewing the car.
+				if (TimeLeft <= 0) updateCarInfo();
 			}
 
 			TimeSpan t = TimeSpan.FromSeconds(TimeLeft);
@@ -942,6 +943,9 @@ public class CamGarage : MonoBehaviour
 			paintedTexture.Compress(false);
 			paintedTexture.Apply();
 
+			// A texture loaded here before is replaced; the stock texture and the paint canvas stay.
+			Texture oldTexture = info.BodyRenderer.materials[info.matIndex].mainTexture;
+			if (oldTexture is Texture2D && oldTexture != info.MainTexture.mainTexture) Destroy(oldTexture);
 			info.BodyRenderer.materials[info.matIndex].mainTexture = paintedTexture;
 
 			if (Config.DEBUG)

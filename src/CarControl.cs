@@ -62,10 +62,13 @@ public class CarControl : MonoBehaviour {
 		myTransform = transform;
 		myRigidbody = GetComponent<Rigidbody>();
 
-		engineAudio.playOnAwake = true;
-		engineAudio.loop = true;
-		engineAudio.rolloffMode = AudioRolloffMode.Linear;
-		engineAudio.minDistance = 150;
+		if (engineAudio != null)
+		{
+			engineAudio.playOnAwake = true;
+			engineAudio.loop = true;
+			engineAudio.rolloffMode = AudioRolloffMode.Linear;
+			engineAudio.minDistance = 150;
+		}
 	}
     public virtual void FindControlObjects()
     {

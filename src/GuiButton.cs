@@ -51,7 +51,7 @@ public class GuiButton : MonoBehaviour {
 				left = true;
 			else
 				left = false;
-			if(touch.position.y - touchZone.y < touchZone.height * 0.5f)
+			if(touch.position.y - touchZone.y >= touchZone.height * 0.5f)
 				up = true;
 			else
 				up = false;

@@ -28,6 +28,7 @@ public class ManageQuality : MonoBehaviour {
 	public Material[] MatReflective;
 	public Material[] MatSpecular;
 	public Material GlassCar;
+	private Shader glassShader;
 	
 	// Private var
 	private float PixelError;
@@ -53,6 +54,7 @@ public class ManageQuality : MonoBehaviour {
         Config.refreshObjectQualityTime = refreshObjectQualityHZ;
         allTerrain = FindObjectsOfType<Terrain>();
         mainCamera = Camera.main;
+        glassShader = GlassCar.shader;
         // Each Vector3 holds low, medium and high values that Utils.QualityToV3 picks from; each
         // Vector2 holds the two ends that SetQuality lerps between.
         PixelError_C = new Vector3(180, 170, 120);
@@ -162,6 +164,7 @@ public class ManageQuality : MonoBehaviour {
 		}else{
 			if(Config.MyPlayer.InteriorHD){
 				Config.MyPlayer.InteriorHD.SetActive(true);
+				GlassCar.shader = glassShader;
 			}
 		}
 	
@@ -225,9 +228,8 @@ public class ManageQuality : MonoBehaviour {
 		mCam.layerCullDistances = CullingDistances;
 		mCam.layerCullSpherical = true;
 	
-		// This sets the city amount even if the player is currently outside, until the next
-		// periodic check differs from isInCity.
-		myFTS.amount = Mathf.RoundToInt(Utils.QualityToV3(FTSnbCarCity_C));
+		// The amount follows where the player is, as the periodic check last found it.
+		myFTS.amount = Mathf.RoundToInt(Utils.QualityToV3(isInCity ? FTSnbCarCity_C : FTSnbCarOffroad_C));
 		myFTS.closerRange = Utils.QualityToV3(FTSdistImposter_C);
 	}
 

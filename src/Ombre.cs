@@ -61,7 +61,7 @@ public class Ombre : MonoBehaviour
 
 		ombrePlane.Rotate(0, thisTransform.localEulerAngles.y, 0, Space.Self);
 		// Opacity fades with height, from 0.9 at contact to 0.3 at 20. A hit at 10 gives 0.6.
-		newColor.a=Mathf.Lerp(0.9f,0.3f,hit.distance/20);
+		newColor.a=Mathf.Lerp(0.9f,0.3f,distance/20);
 		material.color=newColor;
         //WATER
         waterSlip.position = thisTransform.position;

@@ -82,7 +82,7 @@ public class PaintMenu : MonoBehaviour
         selectTool=0;
         SwitchTool();
 		flecheRight.SetActive(true);
-		flecheLeft.SetActive(true);
+		flecheLeft.SetActive(false);
 		myTexturePainter.gameObject.SetActive(true);
 		myTexturePainter.Init();
        	infoCar=myGarage.allCars[myGarage.currentCar].GetComponent<CarInfo>();

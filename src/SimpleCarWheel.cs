@@ -16,14 +16,15 @@ public class SimpleCarWheel : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Flips each frame, so the wheel pose updates only every other frame.
+        // Flips each frame, so the wheel pose updates only every other frame, and the spin adds
+        // two frames' time.
         i = !i;
         if (i) { return;  }
         //Make it steer like the wheel collider (just for that you can see how it steer)
 		myTransform.rotation=CorrespondingCollider.transform.rotation * Quaternion.Euler (RotationValue,CorrespondingCollider.steerAngle, 0);
 		
 		//Drive the wheel just like the other cars does
-        RotationValue += Mathf.Min(mySimpleCar.speed *40 , 800) * Time.deltaTime;  //800 on an iPhone, faster PC can go higher
+        RotationValue += Mathf.Min(mySimpleCar.speed *40 , 800) * Time.deltaTime * 2;  //800 on an iPhone, faster PC can go higher
         // One subtraction keeps the angle bounded while each step adds under 360 degrees.
         if (RotationValue > 360){   //prevent the value to be too high
 		    RotationValue -= 360;}	

@@ -163,9 +163,8 @@ public class StartUp : MonoBehaviour {
 		}
 		
 		if (FromInGame) {
-			// 2 forces drift and 1 forces normal. Because the drift test comes first, a drift mode
-			// already in Config still wins over 1.
-			if (forceModeNormalDrift == 2 || Config.MODE_DRIFT) {
+			// 2 forces drift and 1 forces normal; otherwise the mode already in Config stays.
+			if (forceModeNormalDrift == 2 || (Config.MODE_DRIFT && forceModeNormalDrift != 1)) {
 				Config.MODE_DRIFT = true;
 				RCC_Settings.Instance.behaviorType = RCC_Settings.BehaviorType.Drift;
 			}

@@ -378,10 +378,13 @@ public class TSSimpleCar : MonoBehaviour
         RealCar.SetActive(yes);
         ImposterCar.SetActive(!yes);
 
-        // Speed carries across the switch. The real body takes the imposter velocity vector, and
-        // the imposter takes only the body's speed magnitude.
+        // Speed carries across the switch. The real body takes the imposter velocity vector, once
+        // it is no longer kinematic, and the imposter takes only the body's speed magnitude.
         if (yes)
+        {
+            body.isKinematic = false;
             body.velocity = currentSpeed_imposter;
+        }
         else vitesseXZ_imposter = body.velocity.magnitude;
 
         superSimplePhysics = !yes;

@@ -16,6 +16,7 @@ public class TexturePainter : MonoBehaviour {
     public Sprite cursorDecal;
     public RenderTexture canvasTexture;
     public Material baseMaterial;
+    private Texture2D lastSavedTexture;
 
     private Painter_BrushMode mode;
     private Color brushColor = new Color (74f / 255f, 150f / 255f, 1f);
@@ -231,6 +232,9 @@ public class TexturePainter : MonoBehaviour {
 
 		RenderTexture.active = null;
 
+		// The previous bake was only the base of the canvas, which this one replaces.
+		if (lastSavedTexture != null) Destroy (lastSavedTexture);
+		lastSavedTexture = savedTexture;
 		this.baseMaterial.mainTexture = savedTexture;
 
 		// The strokes are now part of the texture, so their objects and the undo history are

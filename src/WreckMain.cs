@@ -101,6 +101,8 @@ public class WreckMain : MonoBehaviour
 
 	public void missionPREOK()
 	{
+		// Ends a slow zone first: once finished, the zones no longer change the speed.
+		ExitSlowMode();
 		isFinnished = true;
 		myWrite.ecrireTopLeft("干得好降落在垫板上", 2, true);
 		

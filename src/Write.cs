@@ -527,6 +527,7 @@ public class Write : MonoBehaviour {
 	public void InstructionEnd() {
 		isInstruction = false;
 		InstructionCanvas.SetActive(false);
+		audioTypeWriter.Stop();
 	}
 
 	/// <summary>

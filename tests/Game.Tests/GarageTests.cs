@@ -45,6 +45,9 @@ namespace Game.Tests {
 			Assert.Matches ("text: 71h 59m 5\\ds", s);
 			Assert.DoesNotContain ("button Play", s);
 			Assert.Equal (1, Play.Int ("car"));
+			// A slow device's frames do not slow the countdown: 30 s take 30 s off.
+			s = Play.Do ("fps 7", "wait 30");
+			Assert.Matches ("text: 71h 59m 2\\ds", s);
 		}
 
 		[Fact]
@@ -92,6 +95,7 @@ namespace Game.Tests {
 			Assert.True (brushes.childCount > 3);
 			Play.Do ("click ToolRight", "wait 0.2", "mouse 640 360 down", "mouse 640 360 up");
 			Assert.Equal (1, brushes.childCount);
+			Texture firstBake = GameObject.Find ("TexturePainter").GetComponent<TexturePainter> ().baseMaterial.mainTexture;
 			Play.Do ("click Undo");
 			Assert.Equal (0, brushes.childCount);
 			Play.Do ("click ToolRight", "click Render2", "click ToolRight", "wait 0.2", "mouse 640 360 down", "mouse 640 360 up");
@@ -103,6 +107,8 @@ namespace Game.Tests {
 			Assert.Equal (2, Play.Int ("renderer"));
 			CarInfo car = GameObject.Find ("Car1(Clone)").GetComponent<CarInfo> ();
 			Assert.Equal (256, car.BodyRenderer.materials [0].mainTexture.width);
+			// The bake on the tool switch is freed once the save's bake replaces it.
+			Assert.True (firstBake == null);
 			Play.Do ("click ViewPaint", "wait 1", "click Reset");
 			Assert.False (File.Exists (file));
 		}

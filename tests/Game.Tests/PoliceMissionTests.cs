@@ -117,6 +117,15 @@ namespace Game.Tests {
 			s = Play.Do ("wait 11");
 			Assert.Contains ("text: 你太 <color=orange>慢</color>了...", s);
 			Assert.Contains ("button LostRetry", s);
+			// Lost, the mission counts no contact with the suspect: the car kept on it under the dialog wins nothing.
+			Vector3 start = Player.position;
+			for (int i = 0; i < 80; i++) {
+				Player.position = car.transform.position;
+				s = Play.Do ("wait 0.1");
+			}
+			Assert.Equal (6, Config.Step);
+			Assert.DoesNotContain ("逮捕嫌疑人", s);
+			Player.position = start;
 			Clean ();
 
 			// Retried, it starts as the first try did. The suspect's route is random (its pick at each waypoint, the
