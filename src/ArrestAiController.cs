@@ -360,7 +360,7 @@ public class ArrestAiController : MonoBehaviour {
         {
             ForceTurn -= Time.deltaTime;
             // Half lock in a random direction while the forced turn lasts.
-            rccSteer = (float)ForceTurnSens * 0.5f;
+            rccSteer = ForceTurnSens * 0.5f;
         }
         else
         {

@@ -145,7 +145,7 @@ public class ArrestMain : MonoBehaviour
             Config.winNbStar = 1;
         }
         // A Unity object converts to true only when it is assigned and not destroyed.
-        if ((bool)ForcePosHeli)
+        if (ForcePosHeli)
         {
             Config.ForcePositionCopter = ForcePosHeli.position;
             Config.ForceRotationCopter = ForcePosHeli.rotation;

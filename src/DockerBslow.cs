@@ -8,7 +8,7 @@ public class DockerBslow : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		myMission=(DockerBoat)transform.parent.GetComponent<DockerBoat>();
+		myMission=transform.parent.GetComponent<DockerBoat>();
 	}
 	
       public void OnTriggerEnter(Collider other) {

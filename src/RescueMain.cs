@@ -15,7 +15,7 @@ public class RescueMain : MonoBehaviour {
     string Msg1 = "前往飞机失事地点\n快走 !!";
 
     void Awake() {
-        myPlayer = (CarPhysics)GameObject.Find("Player").GetComponent<CarPhysics>();
+        myPlayer = GameObject.Find("Player").GetComponent<CarPhysics>();
         manageMission = GameObject.Find("Missions").GetComponent<ManageMission>();
     }
     // Use this for initialization

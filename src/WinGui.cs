@@ -88,7 +88,7 @@ public class WinGui : MonoBehaviour
 		// 2500 points gives badge index 2.
 		int oldImgRank = Mathf.FloorToInt((float)oldRank / (float)Config.myMissionManager.PALIER_RANK);
 
-		int tmpRank = oldRank + Mathf.RoundToInt((float)Config.currentRMISSION.EarnCoin);
+		int tmpRank = oldRank + Mathf.RoundToInt(Config.currentRMISSION.EarnCoin);
 		// The clamp keeps newImgRank below NB_RANK. Because sprites are read at index + 1 and + 2,
 		// Ranks needs NB_RANK + 1 entries.
 		tmpRank = Mathf.Clamp(tmpRank, 0, Config.myMissionManager.NB_RANK * Config.myMissionManager.PALIER_RANK - 1);
@@ -123,7 +123,7 @@ public class WinGui : MonoBehaviour
 		lastCoinsCount = 0;
 		// Keeps the pre-win total so Update can count up from it.
 		lastCoins = Config.COINS;
-		Config.COINS += Mathf.RoundToInt((float)Config.currentRMISSION.EarnCoin);
+		Config.COINS += Mathf.RoundToInt(Config.currentRMISSION.EarnCoin);
 		Config.myPoliceDrift.myMissionUI.RefreshTotalCoin();
 
 		// Saved straight away so the reward survives quitting during the animations.
