@@ -107,8 +107,8 @@ public class ManageMission : MonoBehaviour {
 		// PrefabID 0 means there is no mission prefab. The instance is renamed to drop "(Clone)",
 		// so ClearMission can find it again by name.
 		if (Config.currentRMISSION.PrefabID != 0 && !DontSpawnMission) {
-			GameObject aaa = (GameObject) Instantiate(Resources.Load ("mission/M" + Config.currentRMISSION.PrefabID + "-prefab"));
-			aaa.name =  "M" + Config.currentRMISSION.PrefabID + "-prefab";
+			GameObject missionObject = (GameObject) Instantiate(Resources.Load ("mission/M" + Config.currentRMISSION.PrefabID + "-prefab"));
+			missionObject.name =  "M" + Config.currentRMISSION.PrefabID + "-prefab";
 
 		}else if(DontSpawnMission){
 			currentPrefabMission.SetActive (true);

@@ -303,9 +303,8 @@ public class PoliceCity : MonoBehaviour {
 		// The scan starts at a random offset and wraps, so ties do not always favour the same car.
 		int random = Random.Range (0,myFTS.trafficCars.Length);
 		currentArrestCar = null;
-		// Despite its name, this holds the smallest angle found. Starting at 180 lets any angle
-		// qualify.
-		float mindist = 180;
+		// The smallest angle found so far. Starting at 180 lets any angle qualify.
+		float minAngle = 180;
 		for(int i=0;i<myFTS.trafficCars.Length;i++){
 			int it= i+random;
 			if(it>=myFTS.trafficCars.Length){
@@ -324,8 +323,8 @@ public class PoliceCity : MonoBehaviour {
 				if(anglePlayerCar<50 && P2P.distanceXZ>25 && Mathf.Abs(angleCar)<100){
 					currentArrestCar = myFTS.trafficCars[it].mySimpleCar;
 					break;
-				}else if(anglePlayerCar<mindist && Mathf.Abs(angleCar)<100){
-					mindist = anglePlayerCar;
+				}else if(anglePlayerCar<minAngle && Mathf.Abs(angleCar)<100){
+					minAngle = anglePlayerCar;
 					currentArrestCar = myFTS.trafficCars[it].mySimpleCar;
 				}
 			}

@@ -41,9 +41,9 @@ public class StarsMain : MonoBehaviour {
 		PlayerPrefs.Save();
 		
 		Instantiate(balloonExplode, pos + Vector3.up*1.0f, transform.rotation);
-		GameObject yo = Instantiate(FindBonusUi);
-		yo.GetComponent<FindBonus>().txtText.text = "你找到了 $" + Utils.FormatSpaceNumber(GiveCoins);
-		yo.GetComponent<FindBonus>().txtText2.text = "(奖金 : " +findStars.ToString()+" / 10)";
+		GameObject bonusUi = Instantiate(FindBonusUi);
+		bonusUi.GetComponent<FindBonus>().txtText.text = "你找到了 $" + Utils.FormatSpaceNumber(GiveCoins);
+		bonusUi.GetComponent<FindBonus>().txtText2.text = "(奖金 : " +findStars.ToString()+" / 10)";
 		
 		Config.COINS += GiveCoins;
 
