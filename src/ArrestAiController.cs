@@ -139,13 +139,13 @@ public class ArrestAiController : MonoBehaviour {
         }
 
         // An angle of 50 maps to 0.5 steer, and 100 or more saturates at full lock.
-        float numOut = Mathf.Clamp(myParam2Point.angleXZ / 100f, -1f, 1f);
+        float waypointSteer = Mathf.Clamp(myParam2Point.angleXZ / 100f, -1f, 1f);
         if (gasDirection == 1f)
         {
             if (ignoreWaypointNow <= 0)
             {
                 // rayInput can reach ±2.5 in total, so the clamp is what keeps steer in range.
-                steerInput = Mathf.Clamp(numOut + rayInput, -1f, 1f);
+                steerInput = Mathf.Clamp(waypointSteer + rayInput, -1f, 1f);
             }
             else
             {
@@ -156,7 +156,7 @@ public class ArrestAiController : MonoBehaviour {
         {
             // Both terms are negated because reversing turns the car the opposite way for the same
             // wheel angle.
-            steerInput = Mathf.Clamp(-numOut - rayInput, -1f, 1f);
+            steerInput = Mathf.Clamp(-waypointSteer - rayInput, -1f, 1f);
         }
 
         if (myParam2Point.distanceXZ < 30f)

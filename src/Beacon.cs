@@ -22,9 +22,9 @@ public class Beacon : MonoBehaviour {
 
 	void Update () {
 	
-		foreach(BeaconRing aEb in allRing){
+		foreach(BeaconRing ring in allRing){
 			
-			pos=aEb.transform.position;
+			pos=ring.transform.position;
 			pos.y-=Time.deltaTime *Speed;
 
 			if(pos.y<minY){
@@ -33,7 +33,7 @@ public class Beacon : MonoBehaviour {
 				pos.y+=(maxY-minY);
 			}
 
-			aEb.transform.position=pos;
+			ring.transform.position=pos;
 
 	}
 

@@ -13,11 +13,11 @@ public class WreckEnd : MonoBehaviour
 		// Only layer 11 objects tagged Aimant can count.
 		if (check.gameObject.layer == 11 && check.gameObject.CompareTag ("Aimant"))
 		{
-			CanMagnet temp = (CanMagnet)check.gameObject.GetComponent(typeof(CanMagnet));
+			CanMagnet wreck = (CanMagnet)check.gameObject.GetComponent(typeof(CanMagnet));
 			// isInTrash makes each wreck count once, however often its collider enters the
 			// trigger.
-			if (temp != null && !temp.isInTrash) {
-				temp.isInTrash = true;
+			if (wreck != null && !wreck.isInTrash) {
+				wreck.isInTrash = true;
 				myMission.OneMoreTrash();
 			}
 		}
