@@ -47,9 +47,8 @@ public class ArrestMain : MonoBehaviour
         myWrite.ecrireTopLeft("Stop the car", 0, true);
         StartCameraIntro();
         Invoke("IntroMessage", 1f);
-        float rW = 256f * Config.WidthRatio;
 
-        float NCWidth = rW * 0.57f;
+        float NCWidth = 256f * Config.WidthRatio * 0.57f;
         float NCHeight = 50f * Config.WidthRatio * 0.54f;
 
         // With WidthRatio 1, NCWidth is 145.92 and the fill can span about 140.79 - 33.06 = 107.73

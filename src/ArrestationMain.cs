@@ -139,8 +139,7 @@ public class ArrestationMain : MonoBehaviour
         // second.
         if (t <= 15)
         {
-            int aInt = Mathf.RoundToInt(t * 1.5f);
-            if (aInt % 2 == 0)
+            if (Mathf.RoundToInt(t * 1.5f) % 2 == 0)
             {
                 ArrestTimeleft.color = Color.red;
             }

@@ -128,8 +128,7 @@ public class FollowMeCopter : MonoBehaviour {
 			// If there are several next waypoints, one is picked at random. If there are none, the
 			// route is over.
 			if (currentPos.nextId.Length > 1) {
-				int ii = Random.Range (0, currentPos.nextId.Length);
-				currentPos = (ParcoursInit)currentPos.nextId [ii].GetComponent (typeof(ParcoursInit));
+				currentPos = (ParcoursInit)currentPos.nextId [Random.Range (0, currentPos.nextId.Length)].GetComponent (typeof(ParcoursInit));
 			} else if (currentPos.nextId.Length == 1) {
 				currentPos = (ParcoursInit)currentPos.nextId [0].GetComponent (typeof(ParcoursInit));
 			} else {

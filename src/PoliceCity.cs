@@ -205,8 +205,7 @@ public class PoliceCity : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt ("currentmission",currentmission+1);
 		PlayerPrefs.Save ();
-		int idm = MissionOrderID[currentmission];
-		return GetMissionFromID (idm);
+		return GetMissionFromID (MissionOrderID[currentmission]);
 	}
 
 	OneRMission GetMissionFromID(int id){
