@@ -74,7 +74,7 @@ public class RescueHeli : MonoBehaviour {
 
         isFinnished = false;
         count = 0;
-        Step = 0;
+        Step = stepIntro;
         StartCameraIntro();
         myWrite.InstructionMsg("一位 " + manwoman + " 需要帮助. 跟着你的警车去帮助 " + herhim, 0, 1);
     }
