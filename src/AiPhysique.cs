@@ -94,9 +94,9 @@ public class AiPhysique : MonoBehaviour {
 		if (this.vitesseZ < -this.MAXPSEED_TRANSLATION ) this.vitesseZ =  -this.MAXPSEED_TRANSLATION;
 		if (this.vitesseZ != 0) this.vitesseZ = this.attenuation( this.vitesseZ ,this.ATTENUATION_TRANSLATION * this.delatTime );
 
-		// Forward speed projected on the heading; 0.0174532924 converts degrees to radians.
-		this.moveVel.x = this.vitesseZ * Mathf.Sin ( this.thisTransform.eulerAngles.y * 0.0174532924f );
-		this.moveVel.z = this.vitesseZ * Mathf.Cos ( this.thisTransform.eulerAngles.y * 0.0174532924f );
+		// Forward speed projected on the heading.
+		this.moveVel.x = this.vitesseZ * Mathf.Sin ( this.thisTransform.eulerAngles.y * Mathf.Deg2Rad );
+		this.moveVel.z = this.vitesseZ * Mathf.Cos ( this.thisTransform.eulerAngles.y * Mathf.Deg2Rad );
 
 		this.vitesseXZ += this.forceXZ * this.delatTime;
 		if (this.vitesseXZ > this.MAXPSEED_STRAFE ) this.vitesseXZ =  this.MAXPSEED_STRAFE;
@@ -104,8 +104,8 @@ public class AiPhysique : MonoBehaviour {
 		if (this.vitesseXZ != 0) this.vitesseXZ = this.attenuation( this.vitesseXZ ,this.ATTENUATION_TRANSLATION * this.delatTime );
 
 		// Strafe is perpendicular to heading: yaw 0 moves along +x, yaw 90 along -z.
-		this.moveVel.x += this.vitesseXZ * Mathf.Cos ( this.thisTransform.eulerAngles.y * 0.0174532924f  );
-		this.moveVel.z += -this.vitesseXZ * Mathf.Sin ( this.thisTransform.eulerAngles.y * 0.0174532924f  );
+		this.moveVel.x += this.vitesseXZ * Mathf.Cos ( this.thisTransform.eulerAngles.y * Mathf.Deg2Rad  );
+		this.moveVel.z += -this.vitesseXZ * Mathf.Sin ( this.thisTransform.eulerAngles.y * Mathf.Deg2Rad  );
 		
 		// Velocity is overwritten each step, so outside forces have no lasting effect unless
 		// kinematic.
@@ -143,7 +143,7 @@ public class AiPhysique : MonoBehaviour {
 			// Eased angle 90*(cos(count-180 deg)+1): 0 at start, 180 at count 180. The turn stops
 			// at 165, about 176 degrees, and hands off with a 30 per second yaw speed in the turn
 			// direction.
-			float mytmp = 90 * ( Mathf.Cos(((this.demiTourCount * 0.0174532924f) - 3.1415927f)) + 1) * this.makeDemiTour; 
+			float mytmp = 90 * ( Mathf.Cos(((this.demiTourCount * Mathf.Deg2Rad) - Mathf.PI)) + 1) * this.makeDemiTour; 
 			
 			if (this.demiTourCount >= 165f){
 				this.forceX = 0;

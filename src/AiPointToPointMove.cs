@@ -47,7 +47,7 @@ public class AiPointToPointMove  : MonoBehaviour {
 		
 		
 		//***************** Rotation y
-		if( Mathf.Abs(this.myParam2Point.angleXZ) > this.distanceRotationForDcc && Mathf.Abs(this.myParam2Point.angleXZ) >= 2f ) {
+		if( Mathf.Abs(this.myParam2Point.angleXZ) > this.distanceRotationForDcc && Mathf.Abs(this.myParam2Point.angleXZ) >= minAngle ) {
 			this.tmpSign = Mathf.Sign( this.myParam2Point.angleXZ);
 			
 			// Input is resent only when off or reversed, so an unchanged command is not repeated
@@ -60,7 +60,7 @@ public class AiPointToPointMove  : MonoBehaviour {
 		}
 		
 		//***************** Altitude
-		if( Mathf.Abs(this.myParam2Point.distanceY) > this.distanceAltitudeForDcc && Mathf.Abs(this.myParam2Point.distanceY) >= 2f ) {
+		if( Mathf.Abs(this.myParam2Point.distanceY) > this.distanceAltitudeForDcc && Mathf.Abs(this.myParam2Point.distanceY) >= minDistance ) {
 			this.tmpSign = Mathf.Sign( this.myParam2Point.distanceY);
 			
 			if (this.physiqueAi.forceY == 0 || Mathf.Sign(this.physiqueAi.forceY) != this.tmpSign){
