@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ManageObject : MonoBehaviour {
 
-	Transform player;
+	Transform mainCamera;
 	DistanceObject[] allObjects;
 	DistanceObjectTrack[] allObjectsTrack;
 	DistanceObjectMini[] allObjectsMini;
@@ -18,7 +18,7 @@ public class ManageObject : MonoBehaviour {
 		allObjectsMini = FindObjectsOfType<DistanceObjectMini> ();
 		allObjectsTrack = FindObjectsOfType<DistanceObjectTrack> ();
 		allObjectsMission = FindObjectsOfType<DistanceObjectMission> ();
-		player = GameObject.Find ("Main Camera").transform;
+		mainCamera = GameObject.Find ("Main Camera").transform;
 	}
 
 	void Update () {
@@ -32,7 +32,7 @@ public class ManageObject : MonoBehaviour {
 			if (allObject == null)
 				continue;
 
-			float dist = Utils.DistanceFast (allObject.transform.position, player.position);
+			float dist = Utils.DistanceFast (allObject.transform.position, mainCamera.position);
 			if (dist > Config.ObjectDistance) {
 				allObject.gameObject.SetActive (false);
 			} else {
@@ -41,7 +41,7 @@ public class ManageObject : MonoBehaviour {
 		}
 
 		foreach (DistanceObjectMini allObject in allObjectsMini) {
-			float dist = Utils.DistanceFast (allObject.transform.position, player.position);
+			float dist = Utils.DistanceFast (allObject.transform.position, mainCamera.position);
 			// Small objects are hidden at one third of the normal distance. For example, with
 			// ObjectDistance 900 they disappear beyond 300.
 			if (dist > Config.ObjectDistance/3) {
@@ -55,7 +55,7 @@ public class ManageObject : MonoBehaviour {
 
 
 
-			float dist = Utils.DistanceFast (allObject.transform.position, player.position);
+			float dist = Utils.DistanceFast (allObject.transform.position, mainCamera.position);
 			if (dist > allObject.DistanceMax) {
 				allObject.gameObject.SetActive (false);
 			} else {
@@ -70,7 +70,7 @@ public class ManageObject : MonoBehaviour {
 		if (Config.MissionStep == 0) {
 			foreach (DistanceObjectMission allObject in allObjectsMission) {
 			
-				float dist = Utils.DistanceFast (allObject.transform.position, player.position);
+				float dist = Utils.DistanceFast (allObject.transform.position, mainCamera.position);
 				if (dist > Config.ObjectDistance) {
 					allObject.gameObject.SetActive (false);
 				} else {

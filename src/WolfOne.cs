@@ -121,17 +121,17 @@ public class WolfOne : MonoBehaviour {
 		
 		// Target step is distance / 45, capped by MAXSPEED; for example, 2.25 units gives 0.05.
 		// The turn is capped the same way by MAXTURN.
-		float x = Mathf.Clamp(myParam2Point.distanceXZ / 45f, -MAXSPEED, MAXSPEED);
-		float y = Mathf.Clamp(myParam2Point.angleXZ / 45f, -MAXTURN, MAXTURN);
+		float goalSpeedMove = Mathf.Clamp(myParam2Point.distanceXZ / 45f, -MAXSPEED, MAXSPEED);
+		float goalTurn = Mathf.Clamp(myParam2Point.angleXZ / 45f, -MAXTURN, MAXTURN);
 		
 		// Eases the speed toward the target at a rate of 6 per second, so starts and stops do not
 		// jump.
-		currentSpeedMove = Mathf.Lerp(currentSpeedMove, x, Time.fixedDeltaTime * 6.0f);
+		currentSpeedMove = Mathf.Lerp(currentSpeedMove, goalSpeedMove, Time.fixedDeltaTime * 6.0f);
 		thisRigidbody.MovePosition(thisTransform.position + thisTransform.TransformDirection( new Vector3(0, 0, currentSpeedMove)));
 		
-		Vector3 f = thisTransform.eulerAngles;
-		f.y += y;
-		thisRigidbody.MoveRotation(Quaternion.Euler( f ));
+		Vector3 angles = thisTransform.eulerAngles;
+		angles.y += goalTurn;
+		thisRigidbody.MoveRotation(Quaternion.Euler( angles ));
 		
 		return myParam2Point.distanceXZ;
 	}
