@@ -86,10 +86,8 @@ public class ManBrain : MonoBehaviour {
 				break;
 			case 3 : // Fait grimper l'échelle
 				ClimbLadder();
-				float vTmp = vGoal.y;
-				Vector3 vTmp2 = thisTransform.position;
 				// Climbing ends once he is 2 units or less below the goal.
-				if(vTmp - vTmp2.y<=2){ // taille du Man 2.2!
+				if(vGoal.y - thisTransform.position.y<=2){ // taille du Man 2.2!
 					SafeInCopter();
 				}
 			break;

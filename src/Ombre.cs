@@ -74,8 +74,7 @@ public class Ombre : MonoBehaviour
         else if (activeWaterSlipL || activeWaterSlipR) {
             // Example: Speed01 = 0.5 gives a particle start speed of 3 and a volume of 0.3.
             float emitBase = Mathf.Lerp(0, 6, Config.MyPlayer.carPhysics.Speed01);
-            float sound = Mathf.Lerp(0.1f, 0.5f, Config.MyPlayer.carPhysics.Speed01);
-            audioWater.volume = sound;
+            audioWater.volume = Mathf.Lerp(0.1f, 0.5f, Config.MyPlayer.carPhysics.Speed01);
 
             if (activeWaterSlipL) waterSlipL.startSpeed = emitBase;
             if (activeWaterSlipR) waterSlipR.startSpeed = emitBase;
