@@ -6,11 +6,6 @@ using UnityEngine.SceneManagement;
 [RequireComponent(typeof (GUITexture))]
 public class ForcedReset : MonoBehaviour
 {
-	public ForcedReset ()
-	{
-		
-	}
-	
 	private void Update ()
 	{
 		// The ResetObject button restarts the active scene by reloading its build index

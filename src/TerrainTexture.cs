@@ -5,6 +5,4 @@ using UnityEngine;
 /// </summary>
 public class TerrainTexture
 {
-	public TerrainTexture ()
-	{}
 }
