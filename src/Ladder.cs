@@ -48,7 +48,7 @@ public class Ladder : MonoBehaviour {
 		allLadder = new List<Transform>();
 		 // The first segment is spawned at the winch point and is never removed, so the list
 		 // always holds at least one element.
-		 GameObject ladderTmp = (GameObject)Instantiate(LadderRigged,Target.position,Target.rotation);
+		 GameObject ladderTmp = Instantiate(LadderRigged,Target.position,Target.rotation);
 		ladderTmp.transform.parent = thisTransform;
 		ladderRoot = ladderTmp.transform;
 		allLadder.Add (ladderRoot);
@@ -80,7 +80,7 @@ public class Ladder : MonoBehaviour {
 				// switches from kinematic to physics.
 				if (ladderOneLength>HeightLadder){ // on descend plus bas on ajoute
 					ladderOneLength = 0;
-					GameObject ladderTmp = (GameObject)Instantiate(LadderRigged,Target.position,Target.rotation); // ajout au dessus....
+					GameObject ladderTmp = Instantiate(LadderRigged,Target.position,Target.rotation); // ajout au dessus....
 					ladderTmp.transform.parent = thisTransform;
 					HingeJoint oldLadderHinge = allLadder[allLadder.Count-1].GetComponent<HingeJoint>();
 					oldLadderHinge.connectedBody = ladderTmp.GetComponent<Rigidbody>();
