@@ -91,8 +91,8 @@ public class StartUp : MonoBehaviour {
 			Config.MaxSpeed = PlayerPrefs.GetFloat("maxspeed", 0);
 			Config.DistanceKM = PlayerPrefs.GetFloat("distancekm", 0);
 			// Left-hand is the default, and only a stored 0 turns it off.
-			int home = PlayerPrefs.GetInt("lefthand", 1);
-			if (home == 0) { Config.leftHand = false; }
+			int lefthand = PlayerPrefs.GetInt("lefthand", 1);
+			if (lefthand == 0) { Config.leftHand = false; }
 			else { Config.leftHand = true; }
 			
 			int noAds = PlayerPrefs.GetInt("noads", 0);
