@@ -117,8 +117,7 @@ public class CamGarage : MonoBehaviour
 		{
 			// Resource names are one-based: Car1 is index 0, matching Config.CAR which is also
 			// one-based.
-			GameObject tmpKoenigsegg = Instantiate(Resources.Load("carModel/Car" + (currentCar + 1))) as GameObject;
-			allCars[currentCar] = tmpKoenigsegg;
+			allCars[currentCar] = Instantiate(Resources.Load("carModel/Car" + (currentCar + 1))) as GameObject;
 			allPoints[currentCar].sprite = pointOn;
 		}
 
@@ -961,8 +960,7 @@ public class CamGarage : MonoBehaviour
 
 		// The per-car renderer choice also becomes the global one, so viewing a car changes
 		// Config.RENDERER.
-		int renderer = PlayerPrefs.GetInt("renderer-" + info.ID, 0);
-		Config.RENDERER = renderer;
+		Config.RENDERER = PlayerPrefs.GetInt("renderer-" + info.ID, 0);
 
 		PlayerPrefs.SetInt("renderer", Config.RENDERER);
 		PlayerPrefs.Save();

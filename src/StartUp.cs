@@ -99,10 +99,8 @@ public class StartUp : MonoBehaviour {
 			if (noAds == 1) {Config.NOADS = true;}
 			else {Config.NOADS = false;}
 
-			int pad = PlayerPrefs.GetInt("pad", 1);
-			Config.PadMode = pad;
-			int quality = PlayerPrefs.GetInt("quality", 0);
-			Config.Quality = quality;
+			Config.PadMode = PlayerPrefs.GetInt("pad", 1);
+			Config.Quality = PlayerPrefs.GetInt("quality", 0);
 		
 
 			int muteall = PlayerPrefs.GetInt("muteall", 0);
