@@ -69,11 +69,11 @@ public class PaintMenu : MonoBehaviour
         for (int i = 0; i < allDecals.Length; i++) 
         {
             // Each button's ID is its index, so one id indexes both allDecals and allRectDecal.
-            GameObject SF = Instantiate(DecalPrefab, ScrollContent) ;
-            OneDecal sf = SF.GetComponent<OneDecal>();
-            sf.ID = i;
-            sf.imgDecal.sprite = allDecals[i];
-            allRectDecal.Add(SF.GetComponent<RectTransform>());
+            GameObject decalButton = Instantiate(DecalPrefab, ScrollContent) ;
+            OneDecal oneDecal = decalButton.GetComponent<OneDecal>();
+            oneDecal.ID = i;
+            oneDecal.imgDecal.sprite = allDecals[i];
+            allRectDecal.Add(decalButton.GetComponent<RectTransform>());
         }
 
      }

@@ -294,15 +294,15 @@ public class TexturePainter : MonoBehaviour {
         brushCursor.GetComponent<SpriteRenderer>().sprite = cursorDecal;
     }
 
-    public void SetDecalRotation(float newY) {
+    public void SetDecalRotation(float newRotation) {
 
-        this.decalRot = newY;
+        this.decalRot = newRotation;
         this.brushCursor.transform.localEulerAngles = new Vector3 (0f, 0f, -decalRot);
 
         // A rotation change also turns the most recently placed decal.
         var decalBrush = this.allBrushes.FindLast(IsADecal);
         if (decalBrush != null) {
-            decalBrush.tBrush.localEulerAngles = new Vector3 (0f, 0f, -newY);
+            decalBrush.tBrush.localEulerAngles = new Vector3 (0f, 0f, -newRotation);
         }
     }
 
