@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TimerTips : MonoBehaviour {
 
-	public static TimerTips Instance2 = null;
+	public static TimerTips Instance = null;
 
 	public GameObject tp;
 	private float ttime;
@@ -10,12 +10,12 @@ public class TimerTips : MonoBehaviour {
 
 
 	void Start () {
-		if (Instance2 == null)
+		if (Instance == null)
 		{
-			Instance2 = this;
+			Instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
-		else if (Instance2 != this)
+		else if (Instance != this)
 		{
 			Destroy(gameObject);
 		}
