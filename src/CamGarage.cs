@@ -45,7 +45,7 @@ public class CamGarage : MonoBehaviour
 	float Speed = 10.0f;
 	float DistanceDefault = 5.6f;
 	int AngleDefault = 15;
-	Vector2 minAngle = new Vector2(-10.0f, 15.0f);
+	Vector2 pitchRange = new Vector2(-10.0f, 15.0f);
 	Vector3 Target = new Vector3(0, 0.5f, 0.0f);
 
 	Vector3 rotateView = new Vector3(0, 45.0f, 0);
@@ -619,11 +619,11 @@ public class CamGarage : MonoBehaviour
 		if (StepView == 0)
 		{
 			// The car view allows pitch from -10 to 15 degrees; other views allow up to 36.
-			rotateView.x = Mathf.Clamp(rotateView.x, minAngle.x, minAngle.y);
+			rotateView.x = Mathf.Clamp(rotateView.x, pitchRange.x, pitchRange.y);
 		}
 		else
 		{
-			rotateView.x = Mathf.Clamp(rotateView.x, minAngle.x, 36);
+			rotateView.x = Mathf.Clamp(rotateView.x, pitchRange.x, 36);
 		}
 	}
 
