@@ -5,7 +5,7 @@ public enum FlareType { Negative, Positive }
 public enum Axis {X,Y,XY};
 
 [System.Serializable]
-public class fps : MonoBehaviour
+public class FramesPerSecond : MonoBehaviour
 {
 	public float updateInterval = 0.5F;
 	
