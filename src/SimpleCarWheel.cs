@@ -6,7 +6,7 @@ public class SimpleCarWheel : MonoBehaviour {
 	float RotationValue;
     public WheelCollider CorrespondingCollider;  //This is not really needed, but shows how the wheel turn when you turn the wheelcollider, which don't animate automatically
     public SimpleCarPhysic mySimpleCar;
-    private bool i;
+    private bool skipFrame;
 	/* We will turn the wheel graphics depending on how fast we are going and wich way we steer */
 
     void Awake()
@@ -18,8 +18,8 @@ public class SimpleCarWheel : MonoBehaviour {
 	void Update () {
         // Flips each frame, so the wheel pose updates only every other frame, and the spin adds
         // two frames' time.
-        i = !i;
-        if (i) { return;  }
+        skipFrame = !skipFrame;
+        if (skipFrame) { return;  }
         //Make it steer like the wheel collider (just for that you can see how it steer)
 		myTransform.rotation=CorrespondingCollider.transform.rotation * Quaternion.Euler (RotationValue,CorrespondingCollider.steerAngle, 0);
 		
