@@ -178,8 +178,7 @@ public class ManageGUI : MonoBehaviour {
 		posXTool = 0;
 		size_ToolX = size_OneBTX;
 
-		float offTool = 5 * Config.HeightRatio;
-		posYTool = (offTool);
+		posYTool = 5 * Config.HeightRatio;
 
 
 	}

@@ -37,9 +37,8 @@ public class SmoothFollow : MonoBehaviour {
 			transform.position = target.position;
 			transform.position -= currentRotation * Vector3.forward * distance;
 
-			var temp = currentHeight;
 			var tempPos = transform.position;
-			tempPos.y = temp;
+			tempPos.y = currentHeight;
 			transform.position = tempPos;
 
 			transform.LookAt (target);
