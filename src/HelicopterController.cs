@@ -620,7 +620,7 @@ public class HelicopterController : MonoBehaviour {
 
 			HelicopterRigid.angularDrag=1f;
 			HelicopterRigid.AddForce(Vector3.up * 5 * HelicopterRigid.mass, ForceMode.Impulse);
-			fireEffect = (GameObject)Instantiate(FireEffect, CenterMass.position, Quaternion.identity);
+			fireEffect = Instantiate(FireEffect, CenterMass.position, Quaternion.identity);
 			SoundStartStopCrash.clip = audioCrash;
 			SoundStartStopCrash.Play();
 			
@@ -755,7 +755,7 @@ public class HelicopterController : MonoBehaviour {
 		foreach (GameObject detail in DetachDetailObject){
 			// The original parts are hidden, not moved, so RepairRespawnHeli can show them again;
 			// the clones are the flying debris.
-			GameObject newDetailObject = (GameObject)Instantiate(detail, detail.transform.position, detail.transform.rotation);
+			GameObject newDetailObject = Instantiate(detail, detail.transform.position, detail.transform.rotation);
 			DetachDetailObjectClone.Add(newDetailObject);
 			detail.SetActive(false);
 
