@@ -324,8 +324,8 @@ public class HelicopterController : MonoBehaviour {
 		// Lerp weight is forward input clamped to 0..1, so turning blends from hMove.x when
 		// hovering to hMove.x*(turnTiltForcePercent-|hMove.y|) at full forward; with the default 2
 		// that is hMove.x at full speed and double it halfway.
-		float T1 = TURN_ACC * Mathf.Lerp(hMove.x, hMove.x*(turnTiltForcePercent - Mathf.Abs(hMove.y)), Mathf.Max (0, hMove.y));
-		hTurn = Mathf.Lerp(hTurn, T1, Time.fixedDeltaTime * TURN_ACC);
+		float turnGoal = TURN_ACC * Mathf.Lerp(hMove.x, hMove.x*(turnTiltForcePercent - Mathf.Abs(hMove.y)), Mathf.Max (0, hMove.y));
+		hTurn = Mathf.Lerp(hTurn, turnGoal, Time.fixedDeltaTime * TURN_ACC);
 		// Torque is applied only while yaw rate is under a limit scaled by stick deflection, so
 		// with no turn input no torque is added and the yaw is left to angular drag.
 		if (Mathf.Abs(SpeedTurn) < TURN_MAXSPEED * Mathf.Abs (forceRight + tempestRight)) {
@@ -343,10 +343,10 @@ public class HelicopterController : MonoBehaviour {
 
 		//speedLimit
 		if (SpeedForward > -BACKWARD_MAXSPEED * Mathf.Abs(forceForward) && SpeedForward < (FORWARD_MAXSPEED - correctValue) * Mathf.Abs(forceForward)){
-			Vector3 T2 = HelicopterTransform.forward;
+			Vector3 flatForward = HelicopterTransform.forward;
 			// Flattened so forward thrust cannot lift or sink the craft when it is pitched.
-			T2.y = 0;
-			HelicopterRigid.AddForce(T2 * hMove.y * FORWARD_ACC, ForceMode.Acceleration);
+			flatForward.y = 0;
+			HelicopterRigid.AddForce(flatForward * hMove.y * FORWARD_ACC, ForceMode.Acceleration);
 		}
 	}
 	
@@ -354,9 +354,9 @@ public class HelicopterController : MonoBehaviour {
 		SpeedStrafe = Vector3.Dot(HelicopterRigid.velocity, HelicopterTransform.right);
 		
 		if (Mathf.Abs(SpeedStrafe) < STRAFE_MAXSPEED){
-			Vector3 T3 = HelicopterTransform.right;
-			T3.y = 0;
-			HelicopterRigid.AddForce(T3 * hStrafe * STRAFE_ACC, ForceMode.Acceleration);
+			Vector3 flatRight = HelicopterTransform.right;
+			flatRight.y = 0;
+			HelicopterRigid.AddForce(flatRight * hStrafe * STRAFE_ACC, ForceMode.Acceleration);
 		}
 	}
 	
@@ -376,9 +376,9 @@ public class HelicopterController : MonoBehaviour {
 	}
 	
 	void TiltProcess(){
-		float T5 = hStrafe * STRAFE_TILT_ACC + hMove.x * TURN_TILT_ACC;
-		T5 = Mathf.Clamp(T5, -TURN_TILT_ACC, TURN_TILT_ACC);
-		hTilt.x = Mathf.Lerp(hTilt.x, T5, Time.fixedDeltaTime);
+		float sideTiltGoal = hStrafe * STRAFE_TILT_ACC + hMove.x * TURN_TILT_ACC;
+		sideTiltGoal = Mathf.Clamp(sideTiltGoal, -TURN_TILT_ACC, TURN_TILT_ACC);
+		hTilt.x = Mathf.Lerp(hTilt.x, sideTiltGoal, Time.fixedDeltaTime);
 		hTilt.y = Mathf.Lerp(hTilt.y, hMove.y * FORWARD_TILT_ACC, Time.fixedDeltaTime);
 		// Tilt is set directly on the transform; this works alongside physics because rotation on
 		// X and Z is frozen while airborne (statusGround).
