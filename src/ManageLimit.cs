@@ -22,12 +22,12 @@ public class ManageLimit : MonoBehaviour {
 		
 		// The object is active only while the player is more than 1250 units from the origin on x
 		// or z. isActive makes sure SetActive is called only when that state changes.
-		bool disable = (Mathf.Abs(player.position.x) > 1250 || Mathf.Abs(player.position.z) > 1250);
+		bool beyondLimit = (Mathf.Abs(player.position.x) > 1250 || Mathf.Abs(player.position.z) > 1250);
 
-		if (!isActive && disable) {
+		if (!isActive && beyondLimit) {
 			isActive = true;
 			thisGameobject.SetActive (true);
-		}else if (isActive && !disable) {
+		}else if (isActive && !beyondLimit) {
 			isActive = false;
 			thisGameobject.SetActive (false);
 		}
