@@ -66,8 +66,8 @@ public class Ladder : MonoBehaviour {
 		// stop request.
 		ladderSpeed = Mathf.Lerp(ladderSpeed,TargetSpeed,Time.fixedDeltaTime*AccSpeed);
 		if(!Mathf.Approximately(ladderSpeed,0)){ // si l'on bouge
-			// Lowering stops itself at MaxLadders-1 segments; while the speed eases to zero, line
-			// 69 still allows segments up to MaxLadders.
+			// Lowering stops itself at MaxLadders-1 segments; while the speed eases to zero, the
+			// check below still allows segments up to MaxLadders.
 			if (ladderSpeed>0 && allLadder.Count==MaxLadders-1){ // stop auto
 				TargetSpeed = 0;
 				isLadderReady = true;
