@@ -78,7 +78,7 @@ public class BirdExtOne : MonoBehaviour {
 		myHeli=GameObject.Find("Player").transform;
 		myParam2Point=new Param2Point();
 		
-		GetComponent<Animation>()["idle1"].time=(float)ID;
+		GetComponent<Animation>()["idle1"].time=ID;
 		myAnim.Play("idle1");
 
 		defaultPanLevel=thisAudio.spatialBlend;

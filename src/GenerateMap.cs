@@ -17,7 +17,7 @@ public class GenerateMap : MonoBehaviour {
 		allLevelPositions = GameObject.Find ("Missions").GetComponentsInChildren<StartMission> ();
 
 		// Maps a 3400-unit world span onto 512 pixels, centred on the world origin.
-		ratioMap2D3D = (float)sizePNG / 3400f;
+		ratioMap2D3D = sizePNG / 3400f;
 		myMiniMap = new Texture2D(sizePNG, sizePNG, TextureFormat.ARGB32, false);
 		for(int i = 0; i < sizePNG; i++){ 
 			for(int j = 0; j < sizePNG; j++){
@@ -38,7 +38,7 @@ public class GenerateMap : MonoBehaviour {
 
 	int ProjectionMap(float v){
 		// Examples: world -1700 maps to 0, world 0 maps to 256, world 1700 maps to 512.
-		return Mathf.RoundToInt(v * ratioMap2D3D + ((float)sizePNG/2f));
+		return Mathf.RoundToInt(v * ratioMap2D3D + (sizePNG/2f));
 	}
 
 	void DrawCross(int x, int y){

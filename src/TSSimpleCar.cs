@@ -134,7 +134,7 @@ public class TSSimpleCar : MonoBehaviour
         // Timer starts at or above RefreshTime, so the first update casts at once. The ID-based
         // surplus staggers later casts between cars: ID 4 gives 0.21, leaving 0.06 after the first
         // cast.
-        countRefreshTime = ((float)trafficAI.ID) * RefreshTime / 10f + RefreshTime;
+        countRefreshTime = trafficAI.ID * RefreshTime / 10f + RefreshTime;
     }
 
     private void UpdateMaxSpeed()
